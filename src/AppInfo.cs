@@ -162,13 +162,13 @@ namespace Mars.Common
 		public static Maybe<string> GetTwainLogPath()
 		{
 			var twainLogPath =
-				from prodKey in Maybe.From(OpenProductRegKey())
+				from prodKey in OpenProductRegKey().ToMaybe()
 				from subKeyName in prodKey.GetSubKeyNames()
 				where subKeyName.ToLower().Contains("twain")
-				from subKey in Maybe.From(prodKey.OpenSubKey(subKeyName))
-				from exePath in Maybe.From(subKey.GetValue("EXEPath", "") as string)
+				from subKey in prodKey.OpenSubKey(subKeyName).ToMaybe()
+				from exePath in (subKey.GetValue("EXEPath", "") as string).ToMaybe()
 				where exePath == Application.ExecutablePath
-				from tempPath in Maybe.From(subKey.GetValue("TempPath", "") as string)
+				from tempPath in (subKey.GetValue("TempPath", "") as string).ToMaybe()
 				let sTempPath = tempPath.StartsWith("\\") ? tempPath.Remove(0, 1) : tempPath
 				let appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
 				select Path.GetFullPath(Path.Combine(appDataPath, sTempPath, "..", "twain-transfer.log"));

@@ -1,4 +1,4 @@
-namespace Mars.Common
+namespace JetBrains.Annotations
 {
 	#region ReSharper annotations
 
@@ -174,6 +174,29 @@ namespace Mars.Common
 		public MeansImplicitUseAttribute([UsedImplicitly] ImplicitUseFlags flags) => Flags = flags;
 		[UsedImplicitly]
 		public ImplicitUseFlags Flags { get; private set; }
+	}
+
+	/// <summary>
+	/// How a symbol marked as used implicitly is used.
+	/// </summary>
+	[System.Flags]
+	public enum ImplicitUseFlags
+	{
+		/// <summary>
+		/// Only the symbol itself is read or called.
+		/// </summary>
+		Access = 1
+	}
+
+	/// <summary>
+	/// The value of an assertion's condition that halts execution.
+	/// </summary>
+	public enum AssertionConditionType
+	{
+		IS_TRUE,
+		IS_FALSE,
+		IS_NULL,
+		IS_NOT_NULL
 	}
 
 	#endregion

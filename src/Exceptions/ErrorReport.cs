@@ -401,7 +401,7 @@ namespace Mars.Common.Exceptions
 				#region USB Info
 
 				builder.AppendLine("############### Connected USB devices ###############").AppendLine();
-				List<ManagementBaseObject> usbDevices = WMI.GetAllFromWMIQuery("SELECT * FROM Win32_PnPEntity WHERE DeviceID LIKE 'USB%'");
+				ManagementObjectCollection usbDevices = WMI.GetAllFromWMIQuery("SELECT * FROM Win32_PnPEntity WHERE DeviceID LIKE 'USB%'");
 				foreach (ManagementBaseObject usbDevice in usbDevices)
 				{
 					WmiUtils.PrintItem(usbDevice, builder);

@@ -4,6 +4,7 @@ using System.IO;
 using System.ComponentModel;
 using System.Diagnostics;
 using Mars.Common.Tools;
+using TxtRes = Mars.Common.Exceptions.TxtRes;
 
 namespace Mars.Common.Exeptions
 {
@@ -49,7 +50,7 @@ namespace Mars.Common.Exeptions
             if (chkNotify.Checked) errorReport.AddReportSection(null, "mailto:" + txtEmail.Text);
             try
             {
-                var info = new ErrorReportInfo
+                var info = new Exceptions.ErrorReportInfo
                 {
                     UserMail = txtEmail.Text,
                     UserComment = txtComment.Text

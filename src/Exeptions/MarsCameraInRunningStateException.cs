@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Mars.Common.Exceptions;
 
 namespace Mars.Common.Exeptions
 {

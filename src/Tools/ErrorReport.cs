@@ -111,7 +111,7 @@ namespace Mars.Common.Tools
         /// are attached only on request. The config report is never attached here and only leaves
         /// through SaveReport. Files that don't exist are dropped later by the sender.
         /// </summary>
-        public bool SendReport(bool sendScreenshot, bool sendSettings, ErrorReportInfo reportInfo)
+        public bool SendReport(bool sendScreenshot, bool sendSettings, Exceptions.ErrorReportInfo reportInfo)
         {
             List<string> files = new List<string> {ReportFileName};
             if (sendScreenshot)

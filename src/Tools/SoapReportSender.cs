@@ -38,7 +38,7 @@ namespace Mars.Common.Tools
             return server;
         }
 
-        public static bool SendReport(ErrorReportInfo reportInfo, string[] files)
+        public static bool SendReport(Exceptions.ErrorReportInfo reportInfo, string[] files)
         {
             MarsSOAPMailServerService ms = FindFirstAvailableServer();
             if (ms == null)

@@ -1,4 +1,4 @@
-namespace Mars.Common.Exeptions {
+namespace Mars.Common.Exceptions {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -26,7 +26,7 @@ namespace Mars.Common.Exeptions {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Mars.Common.Exeptions.TxtRes", typeof(TxtRes).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Mars.Common.Exceptions.TxtRes", typeof(TxtRes).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -7,7 +7,7 @@ using System.Diagnostics;
 using Mars.Common.Properties;
 using Mars.Common.Tools;
 
-namespace Mars.Common.Exeptions
+namespace Mars.Common.Exceptions
 {
 	/// <summary>
 	/// Windows Form

@@ -5,7 +5,7 @@ using Mars.Common.Logging;
 using Mars.Common.Tools;
 using System.Threading;
 
-namespace Mars.Common.Exeptions
+namespace Mars.Common.Exceptions
 {
 	/// <summary>
 	/// Implicit values are Continue 0, Restart 1 and Close 2.
@@ -89,7 +89,8 @@ namespace Mars.Common.Exeptions
 			ErrorReport report;
 			try
 			{
-				report = new ErrorReport(AppInfo.ProductName, ex, additionalFiles, registryKeys, terminating);
+				report = new ErrorReport(AppInfo.ProductName, AppInfo.SerialNumber, ex, additionalFiles, registryKeys, terminating);
+				report.Generate();
 			}
 			finally
 			{

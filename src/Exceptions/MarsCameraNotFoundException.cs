@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Mars.Common.Exeptions
+namespace Mars.Common.Exceptions
 {
 	/// <summary>
 	/// Ошибка: не удалось установить связь с камерой для работы

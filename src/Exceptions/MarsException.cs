@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Mars.Common.Exeptions
+namespace Mars.Common.Exceptions
 {
 	/// <summary>
 	/// Общая ошибка, обо всех остальных по сборке наследуется от нее

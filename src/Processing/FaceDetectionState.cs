@@ -1,0 +1,8 @@
+namespace Mars.Common.Processing
+{
+    public enum FaceDetectionState
+    {
+        NotSupported,
+        FaceFound
+    }
+}

@@ -1,0 +1,12 @@
+namespace Mars.Common.Profiles
+{
+    public enum SettingsType
+    {
+        Camera,
+        CropFrame,
+        ImageResizing,
+        ImageCorrection,
+        Application,
+        Measurements
+    }
+}

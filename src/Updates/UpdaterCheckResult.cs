@@ -1,0 +1,11 @@
+namespace Mars.Common.Updates
+{
+    public enum UpdaterCheckResult
+    {
+        None,
+        CanUpdate,
+        LocalXmlFileNotFound,
+        LocalXmlFileIncorrect,
+        UpdateError
+    }
+}
