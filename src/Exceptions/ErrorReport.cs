@@ -365,9 +365,9 @@ namespace Mars.Common.Exceptions
 
 				builder.AppendLine("############### Assemblies Information ###############").AppendLine();
 
-				// Null when called from unmanaged host code, which throws and ends the report
-				// here.
-				Assembly compiledAssembly = Assembly.GetEntryAssembly();
+				// With no entry assembly (a host started from unmanaged code) this library's
+				// assembly is listed instead.
+				Assembly compiledAssembly = Assembly.GetEntryAssembly() ?? typeof(ErrorReport).Assembly;
 				List<AssemblyName> asms = new List<AssemblyName>();
 				asms.Add(compiledAssembly.GetName());
 				asms.AddRange(compiledAssembly.GetReferencedAssemblies());

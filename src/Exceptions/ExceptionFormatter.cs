@@ -78,7 +78,9 @@ namespace Mars.Common.Exceptions
         {
             StringBuilder sb = new StringBuilder();
             MemberInfo member = frame.GetMethod();
-            // A frame whose method has no declaring type would throw here.
+            // Mono gives frames with no method, such as wrappers; they are left out.
+            if (member?.DeclaringType == null)
+                return string.Empty;
             sb.AppendFormat("   {0}.{1}.{2}", member.DeclaringType.Namespace, member.DeclaringType.Name, member.Name);
             ParameterInfo[] pars = frame.GetMethod().GetParameters();
             sb.Append("(");
