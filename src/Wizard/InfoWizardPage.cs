@@ -6,9 +6,10 @@ namespace Mars.Common.Wizard
 	{
 		public override void OnBeforeShow()
 		{
-			// Completes the page before it is shown, so the wizard moves past it without showing
-			// it.
+			// An info page has nothing to fill in: it is done and ready as soon as it is shown, so
+			// Next (or Done on the last page) is enabled by itself.
 			OnDone(PageEventArgs.Default);
+			OnReady(true);
 		}
 	}
 }

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Mars.Common.Wizard;
+using Xunit;
+
+namespace Mars.Common.Tests
+{
+    public class WizardTests
+    {
+        private class StepPage : WizardPageBase
+        {
+            public Page Jump = Page.Unknown;
+
+            public StepPage(string title)
+            {
+                Title = title;
+                Description = "About " + title;
+            }
+
+            public override void OnShown() => OnReady(true);
+
+            public override Page OnBeforeLeave() => Jump;
+        }
+
+        private class ThreePageWizard : WizardBase
+        {
+            public static readonly Page First = new Page(false), Second = new Page(), Last = new Page();
+            public static readonly StepPage FirstPage = new StepPage("One");
+
+            public ThreePageWizard(IMasterForm form) : base(form)
+            {
+            }
+
+            protected override void CreateWizardPages()
+            {
+                Page.Last = Last;
+                wizardPages.Add(First, FirstPage);
+                wizardPages.Add(Second, new StepPage("Two"));
+                wizardPages.Add(Last, new InfoWizardPage());
+            }
+        }
+
+        [Fact]
+        public void WizardWalksNextBackJumpAndDone()
+        {
+            var form = new MasterForm();
+            var wizard = new ThreePageWizard(form);
+            var seen = new List<string>();
+            Control Find(string name) => form.Controls.Find(name, true).Single();
+            var steps = new Queue<Action>(new Action[]
+            {
+                () => ((Button)Find("btnNext")).PerformClick(),
+                () => ((Button)Find("btnBack")).PerformClick(),
+                () =>
+                {
+                    ThreePageWizard.FirstPage.Jump = ThreePageWizard.Last;
+                    ((Button)Find("btnNext")).PerformClick();
+                },
+                () =>
+                {
+                    seen.Add(Find("btnNext").Text);
+                    ((Button)Find("btnNext")).PerformClick();
+                },
+            });
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                if (!Find("btnNext").Enabled)
+                    return;
+                seen.Add(Find("lblPageTitle").Text + "/" + Find("btnBack").Enabled);
+                steps.Dequeue()();
+                if (steps.Count == 0)
+                    timer.Stop();
+            };
+            timer.Start();
+
+            wizard.Execute();
+
+            Assert.Equal(new[] { "One/False", "Two/True", "One/False", "/True", "Сделано." }, seen);
+            Assert.False(form.Visible);
+        }
+
+        [Fact]
+        public void TextViewCloseButtonClosesTheForm()
+        {
+            var form = new TextViewForm();
+            form.Show();
+            ((Button)form.Controls["btnClose"]).PerformClick();
+            Assert.True(form.IsDisposed);
+        }
+    }
+}
