@@ -6,8 +6,7 @@ namespace Mars.Common.Tools
     {
         public static void NotNullOrEmpty(this String value, String name)
         {
-            // Only the name is tested, not the value.
-            if (String.IsNullOrWhiteSpace(name))
+            if (String.IsNullOrWhiteSpace(value))
             {
                 throw new ArgumentNullException(name);
             }

@@ -146,7 +146,7 @@ namespace Mars.Common.Tools
         from path in suboutputFolderList
         let name = new DirectoryInfo(path).Name.ToLowerInvariant()
         where !notLangDirs.Contains(name)
-        where knownCultures.Any(ci => ci.Name == name)
+        where knownCultures.Any(ci => string.Equals(ci.Name, name, StringComparison.OrdinalIgnoreCase))
         let ci = CultureInfo.GetCultureInfo(name)
         select new Language(ci.Name, ci.NativeName, ci.EnglishName) into language
         where !languages.Contains(language)
