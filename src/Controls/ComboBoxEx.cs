@@ -13,7 +13,7 @@ namespace Mars.Common.Controls
     public abstract class ComboBoxEx : ComboBox
     {
         private ToolStripControlHost tsch;
-        private int dropDownHeight;
+        private int dropDownHeight = 106;
         private readonly ToolStripDropDown tsdd = new ToolStripDropDown();
 
         /// <summary>

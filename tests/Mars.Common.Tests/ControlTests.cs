@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -49,6 +50,72 @@ namespace Mars.Common.Tests
                 strip.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 30));
                 Assert.Equal(Color.FromArgb(233, 241, 250).ToArgb(), bitmap.GetPixel(150, 15).ToArgb());
             }
+        }
+
+        [Fact]
+        public void GraySchemePaintsTheMenuStrip()
+        {
+            using (var menu = new MenuStrip { Renderer = new ToolStripProfessionalRenderer(new GrayColorTable()), Size = new Size(200, 24) })
+            using (var bitmap = new Bitmap(200, 24))
+            {
+                menu.Items.Add("File");
+                menu.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 24));
+                Assert.Equal(Color.FromArgb(240, 240, 240).ToArgb(), bitmap.GetPixel(150, 12).ToArgb());
+            }
+        }
+
+        private class ListComboBox : ComboBoxEx
+        {
+            public readonly ListBox List = new ListBox { IntegralHeight = false };
+
+            protected override Control OnCreateHost() => List;
+
+            public void Open() => OnDropDown(EventArgs.Empty);
+        }
+
+        [Fact]
+        public void ComboBoxExShowsItsHostedControlInThePopUp()
+        {
+            using (var form = new Form())
+            {
+                var combo = new ListComboBox { Width = 120 };
+                form.Controls.Add(combo);
+                form.Show();
+
+                combo.Open();
+
+                Assert.True(combo.List.Visible);
+                Assert.IsType<ToolStripDropDown>(combo.List.Parent);
+                Assert.InRange(combo.List.Height, 90, 106);
+            }
+        }
+
+        [Fact]
+        public void MenuItemAdapterBuildsBothMenusAndKeepsThemInStep()
+        {
+            var clicks = 0;
+            var file = new MenuItemAdapter("File") { ContextMenuText = "File..." };
+            var open = new MenuItemAdapter("Open", null, (s, e) => clicks++) { ShortcutKeys = Keys.Control | Keys.O };
+            file.Items.Add(open);
+            file.Items.Add(new MenuItemSeparator());
+
+            var strip = (ToolStripMenuItem)file.GetToolStripItem();
+            var menu = file.GetMenuItem();
+            Assert.Equal("File", strip.Text);
+            Assert.Equal("File...", menu.Text);
+            Assert.IsType<ToolStripSeparator>(strip.DropDownItems[1]);
+            Assert.Equal("-", menu.MenuItems[1].Text);
+            Assert.Equal(Keys.Control | Keys.O, ((ToolStripMenuItem)strip.DropDownItems[0]).ShortcutKeys);
+
+            open.Text = "Open file";
+            open.Checked = true;
+            open.Enabled = false;
+            var stripOpen = (ToolStripMenuItem)strip.DropDownItems[0];
+            Assert.Equal(new object[] { "Open file", true, false }, new object[] { stripOpen.Text, stripOpen.Checked, stripOpen.Enabled });
+            Assert.Equal(new object[] { "Open file", true, false }, new object[] { menu.MenuItems[0].Text, menu.MenuItems[0].Checked, menu.MenuItems[0].Enabled });
+
+            menu.MenuItems[0].PerformClick();
+            Assert.Equal(1, clicks);
         }
     }
 }
