@@ -10,18 +10,12 @@ using System.Windows.Forms;
 using Mars.Common.Exceptions;
 using Mars.Common.Properties;
 using Xunit;
+using static Mars.Common.Tests.TestHelpers;
 
 namespace Mars.Common.Tests
 {
     public class ReportTests
     {
-        private static string NewFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
