@@ -54,8 +54,8 @@ namespace Mars.Common.Tools
     /// </summary>
     public class AdaptiveImageCompressionStrategy : IImageCompressionStrategy
     {
-        private int maxCompression;
-        private int minCompression;
+        private readonly int maxCompression;
+        private readonly int minCompression;
 
         private readonly int maxSize;
 
@@ -97,11 +97,12 @@ namespace Mars.Common.Tools
         }
 
         /// <summary>
-        /// Search state is kept in fields, so each call continues from the bounds left by the
-        /// previous image.
+        /// Each call searches from the bounds the constructor was given, so one instance serves
+        /// image after image.
         /// </summary>
         public void Execute(Image image)
         {
+            int maxCompression = this.maxCompression, minCompression = this.minCompression;
             int imageCompression = minCompression;
 
             using (MemoryStream stream = new MemoryStream())

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Threading.Tasks;
 using Mars.Common.Exceptions;
 using Mars.Common.Tools;
 using Xunit;
@@ -53,6 +54,20 @@ namespace Mars.Common.Tests
                 Assert.True(length > SavedLength(image, new ConstImageCompressionStrategy(95)));
 
                 Assert.Throws<ArgumentOutOfRangeException>(() => new AdaptiveImageCompressionStrategy(90, 0, 100).Execute(image));
+
+                // One instance kept for picture after picture gives each the level a new one picks.
+                using (var easy = Noise(64))
+                    foreach (var order in new[] { new[] { image, easy }, new[] { easy, image } })
+                    {
+                        var shared = new AdaptiveImageCompressionStrategy(95, 0, (int)limit);
+                        foreach (var picture in order)
+                        {
+                            var fresh = new AdaptiveImageCompressionStrategy(95, 0, (int)limit);
+                            fresh.Execute(picture);
+                            Assert.True(Task.Run(() => shared.Execute(picture)).Wait(TimeSpan.FromSeconds(30)));
+                            Assert.Equal(SavedLength(picture, fresh), SavedLength(picture, shared));
+                        }
+                    }
             }
         }
 
