@@ -482,6 +482,9 @@ namespace Mars.Common.Tools
         {
             var sb = new StringBuilder();
             MemberInfo member = frame.GetMethod();
+            // Mono gives frames with no method, such as wrappers; they are left out.
+            if (member?.DeclaringType == null)
+                return string.Empty;
             sb.AppendFormat("   {0}.{1}.{2}", member.DeclaringType.Namespace, member.DeclaringType.Name, member.Name);
             ParameterInfo[] parms = frame.GetMethod().GetParameters();
             sb.Append("(");

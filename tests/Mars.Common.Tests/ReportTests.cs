@@ -50,6 +50,15 @@ namespace Mars.Common.Tests
                 Assert.True(File.Exists(report.ScreenFileName));
                 Assert.Contains("Default config", File.ReadAllText(report.ConfigFileName));
             }
+
+            // The older report, which Exeptions/ErrorReportDialog takes, also holds the thrown exception.
+            try { throw new ArgumentException("old boom"); }
+            catch (ArgumentException thrown)
+            {
+                using (var older = new Mars.Common.Tools.ErrorReport("App", "SN-1", thrown, null, null, false))
+                    Assert.Contains("Exception Type:           System.ArgumentException" + Environment.NewLine
+                        + "Exception Message:        old boom", File.ReadAllText(older.ReportFileName));
+            }
         }
 
         [Fact]
