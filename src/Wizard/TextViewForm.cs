@@ -9,5 +9,10 @@ namespace Mars.Common.Wizard
             InitializeComponent();
             btnClose.Click += (s, e) => Close();
         }
+
+        public TextViewForm(string text) : this()
+        {
+            txtText.Text = text;
+        }
     }
 }

@@ -83,10 +83,11 @@ namespace Mars.Common.Tests
         }
 
         [Fact]
-        public void TextViewCloseButtonClosesTheForm()
+        public void TextViewShowsItsTextAndTheCloseButtonClosesIt()
         {
-            var form = new TextViewForm();
+            var form = new TextViewForm("Terms of use");
             form.Show();
+            Assert.Equal("Terms of use", form.Controls["txtText"].Text);
             ((Button)form.Controls["btnClose"]).PerformClick();
             Assert.True(form.IsDisposed);
         }
