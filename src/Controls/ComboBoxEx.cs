@@ -55,6 +55,8 @@ namespace Mars.Common.Controls
                 tsch.Control.Location = new Point(0, 0);
                 // Moves focus into the hosted control so it receives keyboard input.
                 tsch.Focus();
+                if (DropDown != null)
+                    DropDown(this, e);
             }
         }
 

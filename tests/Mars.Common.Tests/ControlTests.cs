@@ -82,8 +82,11 @@ namespace Mars.Common.Tests
                 form.Controls.Add(combo);
                 form.Show();
 
+                var opened = 0;
+                combo.DropDown += (s, e) => opened++;
                 combo.Open();
 
+                Assert.Equal(1, opened);
                 Assert.True(combo.List.Visible);
                 Assert.IsType<ToolStripDropDown>(combo.List.Parent);
                 Assert.InRange(combo.List.Height, 90, 106);
