@@ -175,11 +175,11 @@ namespace Mars.Common.Tools
       get { return selected; }
       set
       {
-        // Anything not in the loaded list, including null, falls back to English; before LoadList
-        // the list is empty and Find gives null.
+        // Anything not in the loaded list, including null, falls back to English, also before
+        // LoadList, while the list is empty.
         var selectedId = languages.Contains(value) ? value.Id : eng.Id;
 
-        selected = languages.Find(x => x.Id == selectedId);
+        selected = languages.Find(x => x.Id == selectedId) ?? eng;
         
         AdjustCurrentThreadCulture();
       }

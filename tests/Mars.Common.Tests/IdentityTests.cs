@@ -42,6 +42,10 @@ namespace Mars.Common.Tests
         [Fact]
         public void LanguagesAreTheCultureFoldersBesideTheProgramWithEnglishFirst()
         {
+            // Before LoadList the list is empty, so any choice falls back to English.
+            Languages.SelectedId = "nl";
+            Assert.Equal("en", Languages.SelectedId);
+
             var created = new[] { "nl", "pt-BR", "images", "notaculture" }
                 .Select(name => Path.Combine(Application.StartupPath, name))
                 .Where(path => !Directory.Exists(path)).ToList();
