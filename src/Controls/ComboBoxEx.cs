@@ -61,6 +61,16 @@ namespace Mars.Common.Controls
         }
 
         /// <summary>
+        /// Disposes the owned pop-up with its host and hosted control.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                tsdd.Dispose();
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// Get the drop size
         /// </summary>
         protected Size GetDropSize()

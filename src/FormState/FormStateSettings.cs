@@ -79,12 +79,12 @@ namespace Mars.Common.FormState
 		}
 
 		/// <summary>
-		/// Location and size are only taken while not maximized, so the last normal bounds survive
-		/// a maximized close.
+		/// Location and size are only taken in the normal state, so the last normal bounds survive
+		/// a maximized or minimized close.
 		/// </summary>
 		public void StoreWindowProperties()
 		{
-			if (form.WindowState != FormWindowState.Maximized)
+			if (form.WindowState == FormWindowState.Normal)
 			{
 				SavedLocation = form.Location;
 				SavedSize = form.Size;

@@ -6,15 +6,12 @@ namespace Mars.Common.Tools
     public static class BitmapUtils
     {
         /// <summary>
-        /// The stream is disposed before the bitmap is returned; GDI+ needs its source stream for
-        /// the image's lifetime.
+        /// The stream is left open, as GDI+ needs its source stream for the image's lifetime.
         /// </summary>
         public static Bitmap FromBytes(byte[] bytes)
         {
-            using (MemoryStream bitmapStream = new MemoryStream(bytes))
-            {
-                return (Bitmap)Image.FromStream(bitmapStream);
-            }
+            MemoryStream bitmapStream = new MemoryStream(bytes);
+            return (Bitmap)Image.FromStream(bitmapStream);
         }
 
         public static byte[] GetBitmapBytes(Bitmap bitmap)

@@ -146,6 +146,7 @@ namespace Mars.Common.Tools
         // Note the magic number 6.5. Lower that number if the text is too wide (or overlaps the bound)
         int fontsize = (int)((diag/size.Width)*6.5);
 
+        font.Dispose();
         // A fontsize of zero from long text or a small image makes this constructor throw
         // ArgumentException.
         font = new Font("Arial", fontsize, GraphicsUnit.Pixel); 
@@ -176,6 +177,7 @@ namespace Mars.Common.Tools
         x = (int)((diag - size.Width)/2);
         y = 0;
 
+        using (font)
         using (GraphicsPath path = new GraphicsPath())
         using (GraphicsPath path1 = new GraphicsPath())
         {
@@ -189,12 +191,15 @@ namespace Mars.Common.Tools
           // Use an alpha value to make the text a little more subtle.
           int alpha = (int)Math.Round(255d*0.2);
           // Draw the shadow
-          g.FillPath(new SolidBrush(Color.FromArgb(alpha, Color.Black)), path1);
+          using (var shadow = new SolidBrush(Color.FromArgb(alpha, Color.Black)))
+            g.FillPath(shadow, path1);
           // Draw the interior
-          g.FillPath(new SolidBrush(Color.FromArgb(alpha, Color.White)), path);
+          using (var interior = new SolidBrush(Color.FromArgb(alpha, Color.White)))
+            g.FillPath(interior, path);
           // Finally draw a single-pixel black line around the text for larger fonts
           if (font.Size > 12)
-            g.DrawPath(new Pen(Color.FromArgb(alpha, Color.Black), 1), path);
+            using (var outline = new Pen(Color.FromArgb(alpha, Color.Black), 1))
+              g.DrawPath(outline, path);
           path.Dispose();
         }
       }
@@ -207,8 +212,10 @@ namespace Mars.Common.Tools
     /// <returns>Grayscale image</returns>
     public static Bitmap ConvertToGrayscale(this Bitmap original)
     {
-      // The copy keeps the source pixel format, so indexed formats make Graphics.FromImage throw.
-      Bitmap newBitmap = new Bitmap(original.Width, original.Height, original.PixelFormat);
+      // The copy keeps the source pixel format, but an indexed one, which Graphics.FromImage can't
+      // draw on, becomes 32-bit ARGB.
+      Bitmap newBitmap = new Bitmap(original.Width, original.Height,
+        (original.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : original.PixelFormat);
 
       using (var g = Graphics.FromImage(newBitmap))
       {

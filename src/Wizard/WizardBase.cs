@@ -16,6 +16,7 @@ namespace Mars.Common.Wizard
         protected readonly Dictionary<Page, IWizardPage> wizardPages = new Dictionary<Page, IWizardPage>();
         private readonly Stack<Page> history = new Stack<Page>();
         private Page currentPage;
+        private bool isLastPage;
 
         protected WizardBase(IMasterForm masterForm)
         {
@@ -83,9 +84,10 @@ namespace Mars.Common.Wizard
 
         private void PageDone(object sender, PageEventArgs e)
         {
-            // The Next button becomes "Done" when the current page is the static last page or the
-            // page says it is last.
-            if (currentPage == Page.Last || e.IsLastPage)
+            // The Next button becomes "Done", and then finishes the wizard, when the current page is
+            // the static last page or the page says it is last.
+            isLastPage = currentPage == Page.Last || e.IsLastPage;
+            if (isLastPage)
                 masterForm.SetNextButtonText(Properties.Resources.Done);
 
             if (e.DoNext)
@@ -95,6 +97,7 @@ namespace Mars.Common.Wizard
         private void LoadPage(Page page)
         {
             currentPage = page;
+            isLastPage = false;
             masterForm.EnableBackButton(page.IsBackEnabled);
             // Next stays disabled until the page raises Ready with true.
             masterForm.EnableNextButton(false);
@@ -109,7 +112,7 @@ namespace Mars.Common.Wizard
 
         private void ToNextPage()
         {
-            if (currentPage == Page.Last)
+            if (currentPage == Page.Last || isLastPage)
             {
                 Finish();
                 return;

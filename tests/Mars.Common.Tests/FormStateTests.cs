@@ -56,17 +56,22 @@ namespace Mars.Common.Tests
             using (var form = new SaveableForm { StartPosition = FormStartPosition.Manual, Location = new Point(10, 20), Size = new Size(300, 200) })
             {
                 var state = new MemoryFormState(form);
-                form.WindowState = FormWindowState.Minimized;
                 state.Save();
-                Assert.Equal(FormWindowState.Normal, state.State);
+                Assert.Equal(new Point(10, 20), state.Location);
                 Assert.Equal(new Size(300, 200), state.Size);
                 Assert.Equal(1, state.Saves);
 
-                state.Size = new Size(1, 1);
-                form.WindowState = FormWindowState.Maximized;
-                state.Save();
-                Assert.Equal(FormWindowState.Maximized, state.State);
-                Assert.Equal(new Size(1, 1), state.Size);
+                // Neither a minimized nor a maximized form's bounds replace the normal ones.
+                foreach (var windowState in new[] { FormWindowState.Minimized, FormWindowState.Maximized })
+                {
+                    state.Location = new Point(5, 5);
+                    state.Size = new Size(1, 1);
+                    form.WindowState = windowState;
+                    state.Save();
+                    Assert.Equal(windowState == FormWindowState.Minimized ? FormWindowState.Normal : windowState, state.State);
+                    Assert.Equal(new Point(5, 5), state.Location);
+                    Assert.Equal(new Size(1, 1), state.Size);
+                }
             }
         }
 

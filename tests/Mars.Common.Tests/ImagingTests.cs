@@ -85,6 +85,9 @@ namespace Mars.Common.Tests
                     Assert.Equal(pixel.R, pixel.B);
                 }
             }
+            using (var indexed = new Bitmap(4, 4, PixelFormat.Format8bppIndexed))
+            using (var gray = indexed.ConvertToGrayscale())
+                Assert.Equal(indexed.Palette.Entries[0].ToArgb(), gray.GetPixel(1, 1).ToArgb());
 
             using (var image = new Bitmap(300, 200))
             {

@@ -12,6 +12,7 @@ namespace Mars.Common.Tests
         private class StepPage : WizardPageBase
         {
             public Page Jump = Page.Unknown;
+            public bool Last;
 
             public StepPage(string title)
             {
@@ -19,7 +20,12 @@ namespace Mars.Common.Tests
                 Description = "About " + title;
             }
 
-            public override void OnShown() => OnReady(true);
+            public override void OnShown()
+            {
+                if (Last)
+                    OnDone(new PageEventArgs { IsLastPage = true });
+                OnReady(true);
+            }
 
             public override Page OnBeforeLeave() => Jump;
         }
@@ -80,6 +86,33 @@ namespace Mars.Common.Tests
 
             Assert.Equal(new[] { "One/False", "Two/True", "One/False", "/True", "Сделано." }, seen);
             Assert.False(form.Visible);
+        }
+
+        private class TwoPageWizard : WizardBase
+        {
+            public TwoPageWizard(IMasterForm form) : base(form)
+            {
+            }
+
+            protected override void CreateWizardPages()
+            {
+                Page.Last = null;
+                wizardPages.Add(new Page(), new StepPage("One"));
+                wizardPages.Add(new Page(), new StepPage("Two") { Last = true });
+            }
+        }
+
+        [Fact]
+        public void APageThatSaysItIsLastFinishesTheWizard()
+        {
+            var form = new MasterForm();
+            new TwoPageWizard(form);
+            form.Show();
+            var next = (Button)form.Controls.Find("btnNext", true).Single();
+            next.PerformClick();
+            Assert.Equal("Сделано.", next.Text);
+            next.PerformClick();
+            Assert.True(form.IsDisposed);
         }
 
         [Fact]
