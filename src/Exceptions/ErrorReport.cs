@@ -60,11 +60,12 @@ namespace Mars.Common.Exceptions
 			// Second-resolution timestamp prefix, e.g. App_240131093015_, keeps files from
 			// different reports apart when saved into one folder.
 			this.reportFilePrefix = this.ApplicationName + "_" + DateTime.Now.ToString("yyMMddHHmmss") + "_";
-			// The caller's list is used directly, so log and scanner log paths are appended to it.
+			// The caller's list is used directly, so the log and scanner log paths it lacks are
+			// appended to it.
 			this.additionalFiles = settingsFiles ?? new List<string>();
 
-			this.additionalFiles.AddRange(Mars.Common.Logging.Log.GetFileNames());
-			this.additionalFiles.AddRange(AppInfo.GetTwainLogPath());
+			this.additionalFiles.AddRange(Mars.Common.Logging.Log.GetFileNames().Except(this.additionalFiles).ToList());
+			this.additionalFiles.AddRange(AppInfo.GetTwainLogPath().Except(this.additionalFiles).ToList());
 			this.registryKeys = registrySettings ?? new List<string>();
 			// GetTempPath ends in a separator, so plain concatenation yields a valid path.
 			this.tempFolder = Path.GetTempPath() + Guid.NewGuid();

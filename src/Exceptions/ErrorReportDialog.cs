@@ -48,13 +48,16 @@ namespace Mars.Common.Exceptions
 			// Lets the sending label paint before the blocking send.
 			Application.DoEvents();
 
-			// If the comment box still shows its hint, the hint text is appended as the comment.
-			this.errorReport.AddReportSection("User Comment", this.txtComment.Text);
+			// A box that still shows its hint counts as empty, and the address is taken only when
+			// notify is checked.
+			string comment = this.txtComment.Text == TxtRes.txtAddComment ? string.Empty : this.txtComment.Text;
+			string email = this.chkNotify.Checked && this.txtEmail.Text != TxtRes.txtEnterEmail ? this.txtEmail.Text : string.Empty;
+			this.errorReport.AddReportSection("User Comment", comment);
 
-			if (this.chkNotify.Checked)
+			if (email.Length > 0)
 			{
 				// A null section name writes no header line, just the address.
-				this.errorReport.AddReportSection(null, "mailto:" + this.txtEmail.Text);
+				this.errorReport.AddReportSection(null, "mailto:" + email);
 			}
 
 			bool isSended;
@@ -62,8 +65,8 @@ namespace Mars.Common.Exceptions
 			{
 				ErrorReportInfo reportInfo = new ErrorReportInfo
 				{
-					UserMail = this.txtEmail.Text,
-					UserComment = this.txtComment.Text
+					UserMail = email,
+					UserComment = comment
 				};
 
 				// Any exception counts as a failed send, so the user only sees the error message.

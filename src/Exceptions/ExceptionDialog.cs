@@ -49,14 +49,18 @@ namespace Mars.Common.Exceptions
                 // Repaints the hidden buttons and the sending label before the blocking send on
                 // the UI thread.
                 Application.DoEvents();
-                errorReport.AddReportSection("User Comment", txtComment.Text);
-                if (chkNotify.Checked) errorReport.AddReportSection(null, "mailto:" + txtEmail.Text);
+                // A box that still shows its hint counts as empty, and the address is taken only
+                // when notify is checked.
+                var comment = txtComment.Text == TxtRes.txtAddComment ? string.Empty : txtComment.Text;
+                var email = chkNotify.Checked && txtEmail.Text != TxtRes.txtEnterEmail ? txtEmail.Text : string.Empty;
+                errorReport.AddReportSection("User Comment", comment);
+                if (email.Length > 0) errorReport.AddReportSection(null, "mailto:" + email);
                 try
                 {
                     var info = new ErrorReportInfo
                     {
-                        UserMail = txtEmail.Text,
-                        UserComment = txtComment.Text
+                        UserMail = email,
+                        UserComment = comment
                     };
                     errorReport.SendReport(chkSendScreenshot.Checked, chkSendSettings.Checked, info);
                 }

@@ -60,9 +60,9 @@ namespace Mars.Common.Exceptions
             sb.AppendLine();
             sb.Append("---- Stack Trace ----");
             sb.AppendLine();
-            // Frames come from the exception's own trace; GetFrames can return null, and then the
-            // header alone is written.
-            StackFrame[] frameArray = new StackTrace(ex).GetFrames();
+            // Frames come from the exception's own trace, with file and line where debug symbols
+            // exist; GetFrames can return null, and then the header alone is written.
+            StackFrame[] frameArray = new StackTrace(ex, true).GetFrames();
             if (frameArray != null)
             {
                 foreach (StackFrame frame in frameArray)

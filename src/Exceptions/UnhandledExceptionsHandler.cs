@@ -52,10 +52,11 @@ namespace Mars.Common.Exceptions
 		/// </summary>
 		public static void Stop()
 		{
-			// Every call appends the log files again, and HandleException calls it on each error,
-			// so repeated errors list the same files twice or more.
+			// HandleException calls this on each error, so only the log files not yet listed are
+			// added.
 			foreach (string logfile in Log.GetFileNames())
-			    AddReportFile(logfile);
+			    if (!additionalFiles.Contains(logfile))
+			        AddReportFile(logfile);
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using Mars.Common.Tools;
 using System;
+using System.Linq;
 using System.Management;
 using System.Text;
 using Microsoft.Win32;
@@ -35,9 +36,9 @@ namespace Mars.Common.Exceptions
                 var value = prop.Value;
                 // Array values are joined with commas, because formatting the array itself would
                 // print only its type name.
-                if (value != null && value.GetType() == typeof(string[]))
+                if (value is Array)
                 {
-                    value = String.Join(", ", (string[])value);
+                    value = String.Join(", ", ((Array)value).Cast<object>());
                 }
                 sb.AppendFormat("\t{0} = {1}", prop.Name, value).AppendLine();
 

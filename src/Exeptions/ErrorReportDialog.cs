@@ -44,16 +44,20 @@ namespace Mars.Common.Exeptions
             // Lets the hidden buttons and the sending label repaint before the send blocks the UI
             // thread.
             Application.DoEvents();
+            // A box that still shows its hint counts as empty, and the address is taken only when
+            // notify is checked.
+            var comment = txtComment.Text == TxtRes.txtAddComment ? string.Empty : txtComment.Text;
+            var email = chkNotify.Checked && txtEmail.Text != TxtRes.txtEnterEmail ? txtEmail.Text : string.Empty;
             // Sections are added before SendReport so the comment and address go into this report.
-            errorReport.AddReportSection("User Comment", txtComment.Text);
-            // The address section is added only when notify is checked, and its title is null.
-            if (chkNotify.Checked) errorReport.AddReportSection(null, "mailto:" + txtEmail.Text);
+            errorReport.AddReportSection("User Comment", comment);
+            // The address section is added only when an address is given, and its title is null.
+            if (email.Length > 0) errorReport.AddReportSection(null, "mailto:" + email);
             try
             {
                 var info = new Exceptions.ErrorReportInfo
                 {
-                    UserMail = txtEmail.Text,
-                    UserComment = txtComment.Text
+                    UserMail = email,
+                    UserComment = comment
                 };
                 errorReport.SendReport(chkSendScreenshot.Checked, chkSendSettings.Checked, info);
             }

@@ -64,8 +64,12 @@ namespace Mars.Common.Tools
             tempFolder = Path.GetTempPath() + Guid.NewGuid();
             Directory.CreateDirectory(tempFolder);
             // The screenshot is taken before any report text is built, so it shows the screen as
-            // close to the crash as possible.
-            MakeScreenshot(ScreenFileName);
+            // close to the crash as possible. A failed capture leaves the report without it.
+            try
+            {
+                MakeScreenshot(ScreenFileName);
+            }
+            catch { }
             CreateReportFiles();
         }
 
@@ -256,9 +260,9 @@ namespace Mars.Common.Tools
             {
                 object value = pData.Value;
                 // WMI array properties are joined so they print as values, not as a type name.
-                if (value != null && value.GetType() == typeof(string[]))
+                if (value is Array)
                 {
-                    value = String.Join(", ", (string[])value);
+                    value = String.Join(", ", ((Array)value).Cast<object>());
                 }
                 sb.AppendFormat("\t{0} = {1}", pData.Name, value).AppendLine();
                 if (pData.Name == "ClassGuid")
@@ -522,7 +526,7 @@ namespace Mars.Common.Tools
             sb.AppendLine();
             sb.Append("---- Stack Trace ----");
             sb.AppendLine();
-            var stackTrace = new StackTrace(ex);
+            var stackTrace = new StackTrace(ex, true);
             StackFrame[] stackFrames = stackTrace.GetFrames();
             if (stackFrames != null)
             {

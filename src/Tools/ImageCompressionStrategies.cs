@@ -68,8 +68,8 @@ namespace Mars.Common.Tools
 
         public AdaptiveImageCompressionStrategy(int maxCompression, int minCompression, int maxSize)
         {
-            // One past the maximum, so the maximum itself can still be tried before giving up.
-            compressionLimit = maxCompression + 1;
+            // The maximum itself is the last level tried before giving up.
+            compressionLimit = maxCompression;
             this.maxCompression = maxCompression;
             this.minCompression = minCompression;
             this.maxSize = maxSize;

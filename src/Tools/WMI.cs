@@ -6,19 +6,20 @@ namespace Mars.Common.Tools
 	{
 		public static ManagementObject GetFirstFromWMIQuery(string queryText)
 		{
-			// The searcher and the collection are not disposed here.
-			var mos = new ManagementObjectSearcher(queryText);
+			// The searcher and the collection are disposed here; the object taken from them stays.
+			using (var mos = new ManagementObjectSearcher(queryText))
+			using (var mosQueryCollection = mos.Get())
+			{
+				var e = mosQueryCollection.GetEnumerator();
+				ManagementObject mo = null;
 
-			var mosQueryCollection = mos.Get();
-			var e = mosQueryCollection.GetEnumerator();
-			ManagementObject mo = null;
+				if (e.MoveNext())
+					
+					mo = e.Current as ManagementObject;
 
-			if (e.MoveNext())
-				
-				mo = e.Current as ManagementObject;
-
-			// Null when the query returns no rows.
-			return mo;
+				// Null when the query returns no rows.
+				return mo;
+			}
 		}
 
 		public static ManagementObjectCollection GetAllFromWMIQuery(string queryText)

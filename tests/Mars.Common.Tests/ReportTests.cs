@@ -56,8 +56,12 @@ namespace Mars.Common.Tests
             catch (ArgumentException thrown)
             {
                 using (var older = new Mars.Common.Tools.ErrorReport("App", "SN-1", thrown, null, null, false))
+                {
+                    var text = File.ReadAllText(older.ReportFileName);
                     Assert.Contains("Exception Type:           System.ArgumentException" + Environment.NewLine
-                        + "Exception Message:        old boom", File.ReadAllText(older.ReportFileName));
+                        + "Exception Message:        old boom", text);
+                    Assert.Contains("ReportTests.cs: line ", text);
+                }
             }
         }
 
@@ -117,6 +121,37 @@ namespace Mars.Common.Tests
             }
         }
     
+        [Fact]
+        public void OlderDialogSendsNoHintAsTheCommentOrTheAddress()
+        {
+            var outbox = NewFolder();
+            var port = FreePort();
+            var servers = (StringCollection)Settings.Default["SOAPServersList"];
+            try
+            {
+                using (var server = new SoapMailServer.SoapMailServer(port, outbox))
+                {
+                    server.Start();
+                    Settings.Default["SOAPServersList"] = new StringCollection { $"http://127.0.0.1:{port}/" };
+                    var report = new Mars.Common.Tools.ErrorReport("App", "SN-1", new InvalidOperationException("boom"), null, null, false);
+                    using (var dialog = new Mars.Common.Exeptions.ErrorReportDialog(report))
+                    {
+                        dialog.Show();
+                        ((Button)dialog.Controls["btnSend"]).PerformClick();
+                    }
+
+                    var mail = Directory.GetDirectories(outbox).Single();
+                    Assert.Contains("From:  <>", File.ReadAllText(Path.Combine(mail, "mail.txt")));
+                    foreach (var file in Directory.GetFiles(mail, "*.txt"))
+                        Assert.DoesNotContain("Add comment to report", File.ReadAllText(file));
+                }
+            }
+            finally
+            {
+                Settings.Default["SOAPServersList"] = servers;
+            }
+        }
+
         [Fact]
         public void HandlerShowsTheGeneratedReportWithContinueOffForATerminatingError()
         {

@@ -155,6 +155,7 @@ namespace Mars.Common.Tests
             Assert.True(text.IndexOf("inner") < text.IndexOf("(Outer Exception)"));
             Assert.Contains("Exception Type:           System.InvalidOperationException", text);
             Assert.Contains(nameof(ExceptionTextsNameTheirCauses), text);
+            Assert.Contains("ValueTests.cs: line ", text);
 
             var io = new IOException("disk");
             var created = DirectoryCreateException.Create("/no/such", io);
