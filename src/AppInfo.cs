@@ -94,14 +94,14 @@ namespace Mars.Common
 		private static string AppRegKeyName => ProductRegKeyName + @"\" + ExecutableDir.Replace('\\', '/');
 
 		/// <summary>
-		/// For loading LocalMachine\SOFTWARE\product
+		/// For loading LocalMachine\SOFTWARE\product, read-only
 		/// </summary>
-		public static RegistryKey OpenProductRegKey() => Registry.LocalMachine.OpenSubKey(ProductRegKeyName, true);
+		public static RegistryKey OpenProductRegKey() => Registry.LocalMachine.OpenSubKey(ProductRegKeyName);
 
 		/// <summary>
-		/// For loading LocalMachine\SOFTWARE\product\exePath
+		/// For loading LocalMachine\SOFTWARE\product\exePath, read-only
 		/// </summary>
-		public static RegistryKey OpenAppRegKey() => Registry.LocalMachine.OpenSubKey(AppRegKeyName, true);
+		public static RegistryKey OpenAppRegKey() => Registry.LocalMachine.OpenSubKey(AppRegKeyName);
 
 		private static (string version, string helpUrl) LoadVersionXml()
 		{
@@ -133,21 +133,23 @@ namespace Mars.Common
 		/// </summary>
 		public static void LoadCustomizedStrings()
 		{
-			var appReg = OpenAppRegKey();
-			// If the per-install key is missing, the defaults set by Init are kept.
-			if (appReg == null) return;
+			using (var appReg = OpenAppRegKey())
+			{
+				// If the per-install key is missing, the defaults set by Init are kept.
+				if (appReg == null) return;
 
-			var prodName = appReg.GetValue("ProdName") as string;
-			if (prodName != null)
-				ProductName = prodName;
+				var prodName = appReg.GetValue("ProdName") as string;
+				if (prodName != null)
+					ProductName = prodName;
 
-			var manuf = appReg.GetValue("Manufacturer") as string;
-			if (manuf != null)
-				CompanyName = manuf;
+				var manuf = appReg.GetValue("Manufacturer") as string;
+				if (manuf != null)
+					CompanyName = manuf;
 
-			var strings = appReg.GetValue("Sales") as string[];
-			if (strings != null)
-				Sales = strings.Aggregate("", (current, s) => current + s + "\n");
+				var strings = appReg.GetValue("Sales") as string[];
+				if (strings != null)
+					Sales = strings.Aggregate("", (current, s) => current + s + "\n");
+			}
 
 			// Rebuilt because the product or company name may have changed above.
 			UserDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), CompanyName, ProductName);

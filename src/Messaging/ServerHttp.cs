@@ -21,6 +21,8 @@ namespace Mars.Common.Messaging
             // Loopback only, so just processes on this machine can connect.
             listener = new TcpListener(IPAddress.Loopback, Port);
             listener.Start();
+            // Set before the worker starts, so a Stop that comes first is not undone by it.
+            IsRunning = true;
             // A background thread does not keep the process alive after the main window closes.
             thread = new Thread(WorkerThread) {IsBackground = true};
             thread.Start();
@@ -36,10 +38,6 @@ namespace Mars.Common.Messaging
 
         void WorkerThread()
         {
-            // Set on the worker thread, so IsRunning can read false for a short time after Start
-            // returns.
-            IsRunning = true;
-            
             while (IsRunning)
             {
                 try

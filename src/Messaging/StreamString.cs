@@ -30,8 +30,16 @@ namespace Mars.Common.Messaging
             }
 
             byte[] buffer = new byte[length];
-            // One Read call may return fewer bytes than asked; the rest of the buffer stays zero.
-            stream.Read(buffer, 0, length);
+            // One Read call may return fewer bytes than asked, so reading goes on until the whole
+            // message is in; if the stream ends first, the rest of the buffer stays zero.
+            int offset = 0;
+            while (offset < length)
+            {
+                int count = stream.Read(buffer, offset, length - offset);
+                if (count == 0)
+                    break;
+                offset += count;
+            }
 
             return encoding.GetString(buffer);
         }

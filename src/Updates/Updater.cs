@@ -121,8 +121,8 @@ namespace Mars.Common.Updates
                 WebRequest request = WebRequest.Create(updateAddress);
                 // A 5000 ms timeout keeps the check from hanging.
                 request.Timeout = 5000;
-                WebResponse response = request.GetResponse();
-                doc.Load(response.GetResponseStream());
+                using (WebResponse response = request.GetResponse())
+                    doc.Load(response.GetResponseStream());
 
                 if (doc.DocumentElement == null)
                 {

@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.IO.Pipes;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Web.Script.Serialization;
 using Mars.Common.Messaging;
 using Mars.Common.Tools;
@@ -64,8 +67,35 @@ namespace Mars.Common.Tests
         }
 
         [Fact]
+        public void StreamStringReadsAMessageThatComesInPieces()
+        {
+            using (var writer = new AnonymousPipeServerStream(PipeDirection.Out))
+            using (var reader = new AnonymousPipeClientStream(PipeDirection.In, writer.ClientSafePipeHandle))
+            {
+                var bytes = new MemoryStream();
+                new StreamString(bytes).WriteString("hello in pieces");
+                var data = bytes.ToArray();
+                writer.Write(data, 0, 6);
+                var rest = Task.Run(() =>
+                {
+                    Thread.Sleep(200);
+                    writer.Write(data, 6, data.Length - 6);
+                });
+                Assert.Equal("hello in pieces", new StreamString(reader).ReadString());
+                rest.Wait();
+            }
+        }
+
+        [Fact]
         public void LoopbackPingFindsTheRunningServerOnly()
         {
+            // Stopped at once, before its worker has run, the server still ends its worker.
+            var stopped = new ServerHttp();
+            stopped.Start();
+            stopped.Stop();
+            var worker = (Thread)typeof(ServerHttp).GetField("thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(stopped);
+            Assert.True(worker.Join(2000));
+
             var server = new ServerHttp();
             server.Start();
             Assert.Equal(Maybe.From(true), new ClientHttp().IsServerRunning());
