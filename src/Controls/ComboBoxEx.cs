@@ -57,6 +57,8 @@ namespace Mars.Common.Controls
                 tsch.Focus();
                 if (DropDown != null)
                     DropDown(this, e);
+                // Subscribers to the base ComboBox event are told too.
+                base.OnDropDown(e);
             }
         }
 

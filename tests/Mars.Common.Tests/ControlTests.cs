@@ -84,9 +84,10 @@ namespace Mars.Common.Tests
 
                 var opened = 0;
                 combo.DropDown += (s, e) => opened++;
+                ((ComboBox)combo).DropDown += (s, e) => opened += 10;
                 combo.Open();
 
-                Assert.Equal(1, opened);
+                Assert.Equal(11, opened);
                 Assert.True(combo.List.Visible);
                 Assert.IsType<ToolStripDropDown>(combo.List.Parent);
                 Assert.InRange(combo.List.Height, 90, 106);
