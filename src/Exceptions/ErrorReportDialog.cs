@@ -60,7 +60,7 @@ namespace Mars.Common.Exceptions
 				this.errorReport.AddReportSection(null, "mailto:" + email);
 			}
 
-			bool isSended;
+			bool isSent;
 			try
 			{
 				ErrorReportInfo reportInfo = new ErrorReportInfo
@@ -70,23 +70,23 @@ namespace Mars.Common.Exceptions
 				};
 
 				// Any exception counts as a failed send, so the user only sees the error message.
-				isSended = this.errorReport.SendReport(this.chkSendScreenshot.Checked, this.chkSendSettings.Checked, reportInfo);
+				isSent = this.errorReport.SendReport(this.chkSendScreenshot.Checked, this.chkSendSettings.Checked, reportInfo);
 			}
 			catch
 			{
-				isSended = false;
+				isSent = false;
 			}
 			finally
 			{
 				this.lblSending.Visible = false;
 			}
 
-			if (!isSended)
+			if (!isSent)
 			{
 				MessageBox.Show(Resources.ErrorReport_SendReportError);
 			}
 
-			return isSended;
+			return isSent;
 		}
 
 		/// <summary>

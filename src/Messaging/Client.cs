@@ -79,9 +79,9 @@ namespace Mars.Common.Messaging
             // Data is serialized twice: the payload becomes a JSON string inside the JSON
             // envelope.
             var messageText = serializer.Serialize(data);
-            var tm = new Message {Type = type, Data = messageText};
-            string tmMessage = serializer.Serialize(tm);
-            clientStream.WriteString(tmMessage);
+            var envelope = new Message {Type = type, Data = messageText};
+            string envelopeText = serializer.Serialize(envelope);
+            clientStream.WriteString(envelopeText);
         }
 
         TResponse ReceiveResponse<TResponse>()

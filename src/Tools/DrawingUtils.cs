@@ -15,11 +15,11 @@ namespace Mars.Common.Tools
     /// </summary>
     public static Rectangle Scale(this Rectangle rectangle, double scale)
     {
-      var w = (int) Math.Round(rectangle.Left*scale);
-      var h = (int) Math.Round(rectangle.Top*scale);
-      var w1 = (int) Math.Round(rectangle.Width*scale);
-      var h1 = (int) Math.Round(rectangle.Height*scale);
-      return new Rectangle(w, h, w1, h1);
+      var x = (int) Math.Round(rectangle.Left*scale);
+      var y = (int) Math.Round(rectangle.Top*scale);
+      var w = (int) Math.Round(rectangle.Width*scale);
+      var h = (int) Math.Round(rectangle.Height*scale);
+      return new Rectangle(x, y, w, h);
     }
 
     public static Size Scale(this Size size, double scale)

@@ -442,9 +442,9 @@ namespace Mars.Common.Tools
                 Application.DoEvents();
                 graphic.CopyFromScreen(Screen.PrimaryScreen.Bounds.Location, Point.Empty,
                                        Screen.PrimaryScreen.Bounds.Size, CopyPixelOperation.SourceCopy);
-                var jefc = new ConstImageCompressionStrategy(40);
+                var compression = new ConstImageCompressionStrategy(40);
 
-                image.Save(fileName, jefc.Encoder, jefc.EncoderParams);
+                image.Save(fileName, compression.Encoder, compression.EncoderParams);
             }
         }
 

@@ -5,11 +5,11 @@ namespace Mars.Common.Tools
 {
     public static class GCUtils
     {
-        private static (long, long, long, long) GetMemUsage()
+        private static (long managed, long privateMemory, long workingSetMemory, long virtualMemory) GetMemUsage()
         {
             return (
                  managed: System.GC.GetTotalMemory(false),
-                 privateMamory: Process.GetCurrentProcess().PrivateMemorySize64,
+                 privateMemory: Process.GetCurrentProcess().PrivateMemorySize64,
                  workingSetMemory: Process.GetCurrentProcess().WorkingSet64,
                  virtualMemory: Process.GetCurrentProcess().VirtualMemorySize64);
         }
@@ -21,12 +21,12 @@ namespace Mars.Common.Tools
             System.GC.Collect();
             System.GC.WaitForPendingFinalizers();
 
-            (long managed, long privateMamory, long workingSetMemory, long virtualMemory) = GetMemUsage();
+            (long managed, long privateMemory, long workingSetMemory, long virtualMemory) = GetMemUsage();
 
             // D12 pads each byte count to twelve digits so log lines line up.
             Log.InfoFormat(
                 "MEMORY: Managed: {0:D12} Private:{1:D12} WorkingSet:{2:D12} Virtual:{3:D12}",
-                managed, privateMamory, workingSetMemory, virtualMemory);
+                managed, privateMemory, workingSetMemory, virtualMemory);
         }
     }
 }

@@ -118,10 +118,10 @@ namespace Mars.Common.Tools
 
     static Languages()
     {
-      var eng = CultureInfo.GetCultureInfo("en");
+      var english = CultureInfo.GetCultureInfo("en");
       // English is always present and is the fallback selection before any list is loaded.
-      Languages.eng = new Language(eng.Name, eng.NativeName, eng.EnglishName);
-      selected = Languages.eng;
+      eng = new Language(english.Name, english.NativeName, english.EnglishName);
+      selected = eng;
     }
 
     public static void LoadList()

@@ -165,11 +165,11 @@ namespace Mars.Common.Tools
         private static string GetShellPath(string[] fullPaths)
         {
             var builder = new StringBuilder();
-            foreach (var text in fullPaths)
+            foreach (var path in fullPaths)
             {
                 // Each path is null-terminated and the marshaller adds one more, giving the double
                 // terminator the shell expects.
-                builder.Append(text + "\0");
+                builder.Append(path + "\0");
             }
 
             return builder.ToString();

@@ -184,7 +184,7 @@ namespace Mars.Common.Updates
         /// </summary>
         public static void CheckUpdate(bool checkDate)
         {
-            String text = AppInfo.ProductName;
+            String caption = AppInfo.ProductName;
 
             try
             {
@@ -196,37 +196,37 @@ namespace Mars.Common.Updates
                     }
                 }
 
-                Updater up = new Updater();
+                Updater updater = new Updater();
 
-                UpdaterCheckResult updateStatus = up.CheckSite();
+                UpdaterCheckResult updateStatus = updater.CheckSite();
                 switch (updateStatus)
                 {
                     case UpdaterCheckResult.LocalXmlFileNotFound:
-                        MessageBox.Show(Properties.Resources.UpdateLocalXmlFileNotFound, text, MessageBoxButtons.OK,
+                        MessageBox.Show(Properties.Resources.UpdateLocalXmlFileNotFound, caption, MessageBoxButtons.OK,
                                         MessageBoxIcon.Exclamation);
                         break;
                     case UpdaterCheckResult.LocalXmlFileIncorrect:
-                        MessageBox.Show(Properties.Resources.UpdateLocalXmlFileInvalid, text, MessageBoxButtons.OK,
+                        MessageBox.Show(Properties.Resources.UpdateLocalXmlFileInvalid, caption, MessageBoxButtons.OK,
                                         MessageBoxIcon.Exclamation);
                         break;
                     case UpdaterCheckResult.UpdateError:
-                        MessageBox.Show(String.Format(Properties.Resources.UpdateError, AppInfo.ProductName), text, MessageBoxButtons.OK,
+                        MessageBox.Show(String.Format(Properties.Resources.UpdateError, AppInfo.ProductName), caption, MessageBoxButtons.OK,
                                         MessageBoxIcon.Exclamation);
                         break;
                     case UpdaterCheckResult.CanUpdate:
                         if (MessageBox.Show(
-                                String.Format(Properties.Resources.UpdatePresents, AppInfo.ProductName, up.LocalVersion, up.SiteVersion),
-                                text,
+                                String.Format(Properties.Resources.UpdatePresents, AppInfo.ProductName, updater.LocalVersion, updater.SiteVersion),
+                                caption,
                                 MessageBoxButtons.YesNo
                                 ) == DialogResult.Yes)
                         {
-                            up.DoUpdate();
+                            updater.DoUpdate();
                         }
                         break;
                     case UpdaterCheckResult.None:
                         if (!checkDate)
                         {
-                            MessageBox.Show(String.Format(Properties.Resources.UpdateLatestInstalled, AppInfo.ProductName), text, MessageBoxButtons.OK,
+                            MessageBox.Show(String.Format(Properties.Resources.UpdateLatestInstalled, AppInfo.ProductName), caption, MessageBoxButtons.OK,
                                             MessageBoxIcon.Asterisk);
                         }
                         break;
@@ -235,7 +235,7 @@ namespace Mars.Common.Updates
             catch (Exception ex)
             {
                 Log.Error(ex.ToString());
-                MessageBox.Show(String.Format(Properties.Resources.UpdateError, AppInfo.ProductName), text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(String.Format(Properties.Resources.UpdateError, AppInfo.ProductName), caption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
     }

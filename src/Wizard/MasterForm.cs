@@ -21,9 +21,9 @@ namespace Mars.Common.Wizard
             InitializeComponent();
             SetFormTitle();
             // Button clicks are re-raised with this form as sender rather than the button.
-            btnCancel.Click += (e, s) => Cancel.Invoke(this, EventArgs.Empty);
-            btnNext.Click += (e, s) => Next.Invoke(this, EventArgs.Empty);
-            btnBack.Click += (e, s) => Back.Invoke(this, EventArgs.Empty);
+            btnCancel.Click += (s, e) => Cancel.Invoke(this, EventArgs.Empty);
+            btnNext.Click += (s, e) => Next.Invoke(this, EventArgs.Empty);
+            btnBack.Click += (s, e) => Back.Invoke(this, EventArgs.Empty);
         }
 
         #region Title form
