@@ -179,7 +179,7 @@ namespace Mars.Common
 			var logPath = twainLogPath.FirstOrDefault();
 			if (logPath == null)
 				return Maybe<string>.Nothing;
-			return (Maybe<string>)logPath;
+			return logPath;
 		}
 	}
 }

@@ -105,8 +105,7 @@ namespace Mars.Common.Controls
             // Raised only while the handle exists, so no event comes from a control whose handle
             // is gone.
             if (IsHandleCreated && DropDownClosed != null)
-                if (DropDownClosed != null)
-                    DropDownClosed(this, e);
+                DropDownClosed(this, e);
         }
 
         /// <summary>

@@ -412,7 +412,7 @@ namespace Mars.Common.Exceptions
 			catch (Exception e)
 			{
 				builder.Append("Error while getting fault report.").AppendLine();
-				builder.Append(ExceptionFormatter.Format((e)));
+				builder.Append(ExceptionFormatter.Format(e));
 			}
 
 			return builder.ToString();

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 
-using Mars.Common.Exceptions;
 using Mars.Common.Properties;
 
 namespace Mars.Common.Exceptions

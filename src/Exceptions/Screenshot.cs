@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 using Mars.Common.Tools;
 using System.IO;
-using Mars.Common.Exceptions;
 using System.Text;
 
 namespace Mars.Common.Exceptions

@@ -1,5 +1,4 @@
 using System.IO.Pipes;
-using Mars.Common.Messaging;
 
 namespace Mars.Common.Messaging
 {

@@ -3,7 +3,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Mars.Common.Logging;
-using Mars.Common.Messaging;
 using System.Web.Script.Serialization;
 
 namespace Mars.Common.Messaging

@@ -27,8 +27,7 @@ namespace Mars.Common.Tools
         public static Bitmap Copy(this Bitmap source)
         {
             byte[] bytes = GetBitmapBytes(source);
-            Bitmap copy = FromBytes(bytes);
-            return copy;
+            return FromBytes(bytes);
         }
 
         public static Bitmap CopyBits(this Bitmap source)

@@ -160,11 +160,11 @@ namespace Mars.Common.Tools
         int y = image.Height - size.Height;
         
         // Calculate the rotation angle (in degrees)
-        double ang = Math.Atan((double)image.Height/(double)image.Width);
+        double ang = Math.Atan((double)image.Height/image.Width);
         // Converts radians to degrees; a square image gives 45.
         ang = 360*ang/(2*Math.PI);
         // ...and offset it by an amount that depends on the image ratio
-        float ratio = (float)image.Width/(float)image.Height;
+        float ratio = (float)image.Width/image.Height;
         // Landscape images tilt less and portrait ones more, by the width/height ratio in degrees.
         if (image.Width > image.Height) ratio = -ratio;
         ang += ratio;

@@ -33,7 +33,7 @@ namespace Mars.Common.Tools
 			var globalPrefix = isGlobal ? @"Global\" : "";
 			// A backslash is not allowed in a mutex name apart from the namespace prefix.
 			var correctName = appName.Replace('\\', '_');
-			correctName = $"{globalPrefix}{correctName}{"-mutex"}";
+			correctName = $"{globalPrefix}{correctName}-mutex";
 
 			// http://stackoverflow.com/questions/475274/system-probably-blocking-the-unblocking-of-the-mutex
 			var allowEveryoneRule = new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),

@@ -15,11 +15,7 @@ namespace Mars.Common.Tools
 		/// The file is deleted on dispose even if it was never created; File.Delete does not throw
 		/// for a missing file.
 		/// </summary>
-		public TempFile(string path) : base(
-			new Action(() =>
-			{
-				File.Delete(path);
-			}))
+		public TempFile(string path) : base(() => File.Delete(path))
 		{
 			Path = path;
 		}
