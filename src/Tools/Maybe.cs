@@ -219,11 +219,11 @@ namespace Mars.Common.Tools
 
 		/// <summary>
 		/// Maps a non-Maybe function to a Maybe function.
-		/// emptylude version of Bind
+		/// Simpler version of Bind
 		/// Map :: (a -&gt; b) -&gt; Maybe a -&gt; Maybe b
 		/// </summary>
 		/// <typeparam name="R">Return value type</typeparam>
-		/// <param name="map">Core that accepts a value and returns a value</param>
+		/// <param name="map">Function that accepts a value and returns a value</param>
 		/// <returns></returns>
 		public Maybe<R> Map<R>(Func<T, R> map)
 		{
